@@ -165,7 +165,7 @@ public class LineCarControl : MonoBehaviour
         {
             if(speed * 3.6f >= MaxSpeed)
             {
-                speed = MaxSpeed * 100/36;
+                speed = MaxSpeed * 10/36;
             }
             if (speed < 0.777778 * 10)
             {

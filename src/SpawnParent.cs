@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SpawnParent : MonoBehaviour
+{
+    public GameObject play;
+}
