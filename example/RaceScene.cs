@@ -55,7 +55,7 @@ public static class RaceScene
 
         ai = new GameObject("AI") { tag = "AI" };
         ai.AddComponent<CarAI>().speed = 2;
-        ai.transform.position = new Vector3(0, 0, 750);
+        ai.transform.position = new Vector3(0, 0, 465);
         wall = new GameObject("Wall") { tag = "Wall" };
         wall.transform.position = new Vector3(5, 0, 0);
 

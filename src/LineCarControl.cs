@@ -171,8 +171,8 @@ public class LineCarControl : MonoBehaviour
             {
                 speed = 0.777778f * 10;
             }
-            transform.Translate(Vector3.forward * Time.deltaTime * speed * Mathf.Acos((2 * 3.14f) * (bodyRotationY * steer / 360)));
-            transform.Translate(Vector3.right * Time.deltaTime * speed * Mathf.Asin((2 * 3.14f) * (bodyRotationY * steer / 360)));
+            transform.Translate(Vector3.forward * Time.deltaTime * speed * Mathf.Cos((2 * 3.14f) * (bodyRotationY * steer / 360)));
+            transform.Translate(Vector3.right * Time.deltaTime * speed * Mathf.Sin((2 * 3.14f) * (bodyRotationY * steer / 360)));
 
             target = Quaternion.Euler(bodyRotationX * f, bodyRotationY * 0.4f *  steer, bodyRotationZ * steer);
             

@@ -156,8 +156,8 @@ namespace UnityEngine
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp(t, 0, 1);
         public static float InverseLerp(float a, float b, float value) => a == b ? 0 : Clamp((value - a) / (b - a), 0, 1);
         public static float Abs(float f) => Math.Abs(f);
-        public static float Acos(float f) => MathF.Acos(f);
-        public static float Asin(float f) => MathF.Asin(f);
+        public static float Cos(float f) => MathF.Cos(f);
+        public static float Sin(float f) => MathF.Sin(f);
     }
 
     public static class Time

@@ -49,6 +49,9 @@ public class RaceTests
         Run(8, 1);
         Assert.Equal(4, car.m_GearNum);
         Assert.Equal(car.MaxSpeed, car.CurrentSpeed, 0.01);
+        var z = car.transform.position.z;
+        Run(1, 1);
+        Assert.Equal(car.MaxSpeed / 3.6f, car.transform.position.z - z, 1);
     }
 
     [Fact]
@@ -70,7 +73,7 @@ public class RaceTests
     {
         RaceScene.ai.transform.position = new Vector3(0, 0, 10);
         RaceScene.ai.GetComponent<CarAI>().speed = aiSpeed;
-        Run(1);
+        Run(2);
         Assert.Equal(crash, GameMgr.Instance.over);
         Assert.Equal(!crash, car.lineCarAudio.source.isPlaying);
     }
