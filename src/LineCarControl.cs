@@ -104,6 +104,7 @@ public class LineCarControl : MonoBehaviour
         }
         else {
             wheelTarget = transform.rotation * Quaternion.Euler(0, 0, steer * maxSteerAngle * -1);
+            steeringWheel.rotation = Quaternion.Lerp(steeringWheel.rotation, wheelTarget, 0.1f);
         }
 
         if (useFull)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -52,6 +53,17 @@ public class RaceTests
         var z = car.transform.position.z;
         Run(1, 1);
         Assert.Equal(car.MaxSpeed / 3.6f, car.transform.position.z - z, 1);
+    }
+
+    [Fact]
+    public void WheelControlTurnsTheSteeringWheel()
+    {
+        Run(0.02f);
+        car.wheelControl = true;
+        Input.axes["Horizontal"] = 1;
+        Run(1);
+        var wheel = (Transform)typeof(LineCarControl).GetField("steeringWheel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(car);
+        Assert.Equal(315, wheel.localEulerAngles.z, 0);
     }
 
     [Fact]
