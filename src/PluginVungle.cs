@@ -5,8 +5,7 @@ public class PluginVungle : MadPlugin {
 
 	private static string APPID = "YOUR_VUNGLE_APP_ID";
     public void Init() {
-        var appID = APPID;
-        Vungle.init(appID, null, null);
+        Vungle.init(APPID, null, null);
         // Call once, since every call adds another subscription.
         Vungle.onAdStartedEvent += onAdStartedEvent;
         Vungle.onAdFinishedEvent += onAdFinishedEvent;
