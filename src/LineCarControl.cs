@@ -66,7 +66,7 @@ public class LineCarControl : MonoBehaviour
     float gear4AngleZ = -4.5f;
     float gear5AngleZ = -38.5f;
     private float speedPointerAngleZ;
-    private float gearPoniterAngleZ;
+    private float gearPointerAngleZ;
 
     void Awake()
     {        
@@ -197,29 +197,29 @@ public class LineCarControl : MonoBehaviour
         //档位指针
         if (m_GearNum == 0)
         {
-            gearPoniterAngleZ = Mathf.Lerp(131, -70, 1 - m_GearFactor);
+            gearPointerAngleZ = Mathf.Lerp(131, -70, 1 - m_GearFactor);
         }
         else if (m_GearNum == 1)
         {
-            gearPoniterAngleZ = Mathf.Lerp(gear1AngleZ, -70, m_GearFactor);
+            gearPointerAngleZ = Mathf.Lerp(gear1AngleZ, -70, m_GearFactor);
         }
         else if (m_GearNum == 2)
         {
-            gearPoniterAngleZ = Mathf.Lerp(gear2AngleZ, -70, m_GearFactor);
+            gearPointerAngleZ = Mathf.Lerp(gear2AngleZ, -70, m_GearFactor);
         }
         else if (m_GearNum == 3)
         {
-            gearPoniterAngleZ = Mathf.Lerp(gear3AngleZ, -70, m_GearFactor);
+            gearPointerAngleZ = Mathf.Lerp(gear3AngleZ, -70, m_GearFactor);
         }
         else if (m_GearNum == 4)
         {
-            gearPoniterAngleZ = Mathf.Lerp(gear4AngleZ, -70, m_GearFactor);
+            gearPointerAngleZ = Mathf.Lerp(gear4AngleZ, -70, m_GearFactor);
         }
         else if (m_GearNum == 5)
         {
-            gearPoniterAngleZ = Mathf.Lerp(gear5AngleZ, -70, m_GearFactor);
+            gearPointerAngleZ = Mathf.Lerp(gear5AngleZ, -70, m_GearFactor);
         }
-        gearPointer.transform.localEulerAngles = new Vector3(0, 0, gearPoniterAngleZ);
+        gearPointer.transform.localEulerAngles = new Vector3(0, 0, gearPointerAngleZ);
     }
 
     private float timer;
