@@ -50,7 +50,7 @@ public class LineCarControl : MonoBehaviour
     public float bodyRotationSpeed;
     public float pitch;
     public float camerZ;
-    private float f;
+    private float pedal;
 
     private Quaternion target;
     private Quaternion target2;
@@ -153,8 +153,8 @@ public class LineCarControl : MonoBehaviour
             }
 
         }
-        f = accel + brake;
-        f = Mathf.Clamp(f, 0, 1);
+        pedal = accel + brake;
+        pedal = Mathf.Clamp(pedal, 0, 1);
         if (GameMgr.Instance.over)
         {
             overZ += Time.deltaTime * 5;
@@ -175,7 +175,7 @@ public class LineCarControl : MonoBehaviour
             transform.Translate(Vector3.forward * Time.deltaTime * speed * Mathf.Cos((2 * 3.14f) * (bodyRotationY * steer / 360)));
             transform.Translate(Vector3.right * Time.deltaTime * speed * Mathf.Sin((2 * 3.14f) * (bodyRotationY * steer / 360)));
 
-            target = Quaternion.Euler(bodyRotationX * f, bodyRotationY * 0.4f *  steer, bodyRotationZ * steer);
+            target = Quaternion.Euler(bodyRotationX * pedal, bodyRotationY * 0.4f *  steer, bodyRotationZ * steer);
             
             Body.rotation = Quaternion.Lerp(Body.rotation, target, Time.deltaTime * bodyRotationSpeed);
             Vector3 target1 = new Vector3(0, 0, camerZ);
