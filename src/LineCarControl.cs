@@ -158,7 +158,7 @@ public class LineCarControl : MonoBehaviour
         if (GameMgr.Instance.over)
         {
             overZ += Time.deltaTime * 5;
-            Body.localPosition = new Vector3(0, 0, 0) - new Vector3(0, 0, overZ);
+            Body.localPosition = Vector3.zero - new Vector3(0, 0, overZ);
             speed = Mathf.Lerp(speed, 2f, Time.deltaTime * 5);
             transform.Translate(Vector3.forward * Time.deltaTime * speed);
         }
